@@ -211,9 +211,8 @@ public class GameManager : MonoBehaviour
         People parl;
         for (int i = 0; i < numeroPersone; i++)
         {
-            // Random picks with repeats, so a person may keep a flag from a previous quest.
-            GameObject.Find(manpersone[Random.Range(0, numeroPersone)].nome).GetComponent<People>().talkOggetto = false;
-            GameObject.Find(manpersone[Random.Range(0, numeroPersone)].nome).GetComponent<People>().talkPersona = false;
+            GameObject.Find(manpersone[i].nome).GetComponent<People>().talkOggetto = false;
+            GameObject.Find(manpersone[i].nome).GetComponent<People>().talkPersona = false;
         }
         Target target = GameObject.FindGameObjectWithTag("Target").GetComponent<Target>();
         target.Reset();

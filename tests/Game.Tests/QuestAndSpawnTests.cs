@@ -1,0 +1,31 @@
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The game scene's set-up and quest rules, each once wrong by a slip.</summary>
+public class QuestAndSpawnTests
+{
+    private static readonly string[] residents = { "Marco", "Matteo", "Luca", "Giovanni", "Stefano", "Jacopo", "Ciro", "Luigi" };
+
+    private static GameManager OpenGame()
+    {
+        Program.Register();
+        Engine.Load("mainScene");
+        return GameObject.FindGameObjectWithTag("ScriptHandler").GetComponent<GameManager>();
+    }
+
+    [Fact]
+    public void EachQuestFlagsExactlyTwoResidentsForEachKindOfClue()
+    {
+        GameManager manager = OpenGame();
+        Engine.Frame();
+        for (int delivery = 0; delivery < 4; delivery++)
+        {
+            manager.QuestComplete();
+            People[] people = residents.Select(name => GameObject.Find(name).GetComponent<People>()).ToArray();
+            Assert.Equal(2, people.Count(p => p.talkPersona));
+            Assert.Equal(2, people.Count(p => p.talkOggetto));
+        }
+    }
+}
