@@ -23,9 +23,9 @@ public class RandomSpawn : MonoBehaviour {
 		// to.
 		int piano=GameObject.Find(room).GetComponent<Stanza>().Index;
 		
-		    // alreadyFilled is never added to, so every call appends the room's points again and
-		    // duplicates accumulate.
+		    // A room's points are listed once, on its first call; alreadyFilled remembers it.
 		    if(!(alreadyFilled.Contains(room))){
+			alreadyFilled.Add(room);
 			Transform[] children= GameObject.Find(room).GetComponentsInChildren<Transform>();
 			foreach(Transform thing in children) {
 				

@@ -28,4 +28,16 @@ public class QuestAndSpawnTests
             Assert.Equal(2, people.Count(p => p.talkOggetto));
         }
     }
+
+    [Fact]
+    public void ARoomHandsOutEachOfItsEightSpawnPointsOnce()
+    {
+        OpenGame();
+        Engine.Frame();
+        var room = (GameObject)Object.Instantiate(GameObject.Find("Bar"), new Vector3(100, 0, 100), Quaternion.identity);
+        room.name = "Extra";
+        room.GetComponent<Stanza>().Index = 99;
+        RandomSpawn spawn = GameObject.FindGameObjectWithTag("ScriptHandler").GetComponent<RandomSpawn>();
+        Assert.Equal(8, Enumerable.Range(0, 8).Select(_ => spawn.SpawnObject("Extra")).Distinct().Count());
+    }
 }
