@@ -67,9 +67,7 @@ public class GameManager : MonoBehaviour
         stanze = new GameObject[roomsRow, roomsColumn];
         for (int i = 0; i < numeroStanze; i++)
         {
-            // Cell mapping is [i % roomsRow, i / roomsColumn]; it covers every cell only when
-            // roomsRow equals roomsColumn, e.g. 3x3 maps index 5 to [2,1].
-            stanzeOccupate[i % roomsRow, i / roomsColumn] = false;
+            stanzeOccupate[i % roomsRow, i / roomsRow] = false;
         }
         createRooms();
         initializeRooms();
@@ -94,16 +92,16 @@ public class GameManager : MonoBehaviour
         int random = Random.Range(0, numeroStanze);
         for (int i = 0; i < numeroStanze; i++)
         {
-            while (stanzeOccupate[random % roomsRow, random / roomsColumn])
+            while (stanzeOccupate[random % roomsRow, random / roomsRow])
             {
                 random = Random.Range(0, numeroStanze);
             }
-            stanzeOccupate[random % roomsRow, random / roomsColumn] = true;
-            stanze[random % roomsRow, random / roomsColumn] = Instantiate(prefabStanze[Random.Range(0, prefabStanze.Length)], new Vector3(random % roomsRow * roomWidth, 0, random / roomsColumn * roomHeight), Quaternion.identity) as GameObject;
-            stanze[random % roomsRow, random / roomsColumn].transform.localEulerAngles = new Vector3(0, 0, 0);
+            stanzeOccupate[random % roomsRow, random / roomsRow] = true;
+            stanze[random % roomsRow, random / roomsRow] = Instantiate(prefabStanze[Random.Range(0, prefabStanze.Length)], new Vector3(random % roomsRow * roomWidth, 0, random / roomsRow * roomHeight), Quaternion.identity) as GameObject;
+            stanze[random % roomsRow, random / roomsRow].transform.localEulerAngles = new Vector3(0, 0, 0);
             // Index is the room's slot number; RandomSpawn later uses it as the height of that
             // room's spawn points.
-            stanze[random % roomsRow, random / roomsColumn].GetComponent<Stanza>().Index = random;
+            stanze[random % roomsRow, random / roomsRow].GetComponent<Stanza>().Index = random;
         }
         // Terrain and player are placed relative to grid cell [0,0], not to the first room
         // instantiated.
@@ -117,8 +115,8 @@ public class GameManager : MonoBehaviour
 
         for (int i = 0; i < numeroStanze; i++)
         {
-            stanze[i % roomsRow, i / roomsColumn].GetComponent<Stanza>().Name = nomiStanze[i];
-            stanze[i % roomsRow, i / roomsColumn].transform.name = nomiStanze[i];
+            stanze[i % roomsRow, i / roomsRow].GetComponent<Stanza>().Name = nomiStanze[i];
+            stanze[i % roomsRow, i / roomsRow].transform.name = nomiStanze[i];
 
             for (var j = 0; j < materiali.Length; j++)
             {
@@ -144,14 +142,14 @@ public class GameManager : MonoBehaviour
         for (int k = 0; k < numeroPersone; k++)
         {
             int random = Random.Range(0, numeroStanze);
-            Stanza buffer = stanze[random % roomsRow, random / roomsColumn].GetComponent<Stanza>();
+            Stanza buffer = stanze[random % roomsRow, random / roomsRow].GetComponent<Stanza>();
 
             // A room holds at most four people, one per colour in colors[0..3]; a full room makes
             // this pass repeat with a new random room.
             if (buffer.ColoriPersone < 4)
             {
                 manpersone[k] = new ManagerPersone();
-                manpersone[k].stanza = stanze[random % roomsRow, random / roomsColumn];
+                manpersone[k].stanza = stanze[random % roomsRow, random / roomsRow];
                 manpersone[k].materiale = colors[buffer.ColoriPersone];
                 manpersone[k].nome = nomiPersone[k];
 
@@ -170,11 +168,11 @@ public class GameManager : MonoBehaviour
         for (int k = 0; k < numeroOggetti; k++)
         {
             int random = Random.Range(0, numeroStanze);
-            Stanza buffer = stanze[random % roomsRow, random / roomsColumn].GetComponent<Stanza>();
+            Stanza buffer = stanze[random % roomsRow, random / roomsRow].GetComponent<Stanza>();
             if (buffer.ColoriOggetti < 4)
             {
                 manoggetti[k] = new ManagerOggetti();
-                manoggetti[k].stanza = stanze[random % roomsRow, random / roomsColumn];
+                manoggetti[k].stanza = stanze[random % roomsRow, random / roomsRow];
                 manoggetti[k].materiale = colors[buffer.ColoriOggetti];
                 manoggetti[k].nome = nomiOggetti[k];
                 buffer.AddOggetto(nomiOggetti[k], colors[buffer.ColoriOggetti]);

@@ -40,4 +40,14 @@ public class QuestAndSpawnTests
         RandomSpawn spawn = GameObject.FindGameObjectWithTag("ScriptHandler").GetComponent<RandomSpawn>();
         Assert.Equal(8, Enumerable.Range(0, 8).Select(_ => spawn.SpawnObject("Extra")).Distinct().Count());
     }
+
+    [Fact]
+    public void AGridOfThreeRowsAndTwoColumnsHoldsSixRooms()
+    {
+        GameManager manager = OpenGame();
+        typeof(GameManager).GetField("roomsColumn", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(manager, 2);
+        Engine.Frame();
+        Assert.All(new[] { "Bar", "Cafeteria", "Living Room", "Salon", "Bedroom", "Studio" }, room => Assert.NotNull(GameObject.Find(room)));
+        Assert.Null(GameObject.Find("Kitchen"));
+    }
 }
