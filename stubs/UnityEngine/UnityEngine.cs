@@ -72,7 +72,7 @@ namespace UnityEngine
         }
     }
 
-    public class Behaviour : Component { public bool enabled = true; }
+    public class Behaviour : Component { }
     public class MonoBehaviour : Behaviour { internal bool started; }
     public class Renderer : Component { public Material material; public bool enabled = true; }
     public class MeshRenderer : Renderer { }

@@ -1,11 +1,12 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>The jobs, through the scenes as play/ builds them and its typed commands.</summary>
+/// <summary>The jobs and the rules they rest on, through the scenes as play/ builds them and its typed commands.</summary>
 public class PlayTests
 {
     private static readonly string[] rooms = { "Bar", "Cafeteria", "Living Room", "Salon", "Bedroom", "Studio", "Kitchen", "Laundry Room", "Library" };
@@ -175,5 +176,39 @@ public class PlayTests
         Open("gameOver");
         Click("exit");
         Assert.Equal("mainMenu", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void EachQuestFlagsExactlyTwoResidentsForEachKindOfClue()
+    {
+        Open("mainScene");
+        for (int delivery = 0; delivery < 4; delivery++)
+        {
+            Found<GameManager>("ScriptHandler").QuestComplete();
+            Assert.Equal(2, Residents().Count(p => p.talkPersona));
+            Assert.Equal(2, Residents().Count(p => p.talkOggetto));
+        }
+    }
+
+    [Fact]
+    public void ARoomHandsOutEachOfItsEightSpawnPointsOnce()
+    {
+        Open("mainScene");
+        var room = (GameObject)Object.Instantiate(GameObject.Find("Bar"), new Vector3(100, 0, 100), Quaternion.identity);
+        room.name = "Extra";
+        room.GetComponent<Stanza>().Index = 99;
+        RandomSpawn spawn = Found<RandomSpawn>("ScriptHandler");
+        Assert.Equal(8, Enumerable.Range(0, 8).Select(_ => spawn.SpawnObject("Extra")).Distinct().Count());
+    }
+
+    [Fact]
+    public void AGridOfThreeRowsAndTwoColumnsHoldsSixRooms()
+    {
+        Program.Register();
+        Engine.Load("mainScene");
+        typeof(GameManager).GetField("roomsColumn", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Found<GameManager>("ScriptHandler"), 2);
+        Engine.Frame();
+        Assert.All(rooms.Take(6), room => Assert.NotNull(GameObject.Find(room)));
+        Assert.Null(GameObject.Find("Kitchen"));
     }
 }
