@@ -38,11 +38,9 @@ public static class Program
         string[] words = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
         string argument = words.Length > 1 ? words[1].Trim() : "";
         string[] point = argument.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        float x = 0, y = 0, seconds = 0;
-        GameObject place = GameObject.Find(argument);
         switch (words.FirstOrDefault())
         {
-            case "click" when point.Length == 2 && Number(point[0], out x) && Number(point[1], out y):
+            case "click" when point.Length == 2 && Number(point[0], out float x) && Number(point[1], out float y):
                 Engine.Click(x, y);
                 Frames(2);
                 break;
@@ -50,14 +48,14 @@ public static class Program
                 Engine.Press(argument);
                 Frames(2);
                 break;
-            case "walk" when place != null && GameObject.FindGameObjectWithTag("Player") != null:
+            case "walk" when GameObject.Find(argument) is GameObject place && GameObject.FindGameObjectWithTag("Player") != null:
                 Engine.Walk(place);
                 Frames(2);
                 break;
             case "walk":
                 output.WriteLine("nothing here to walk to is called " + argument);
                 return;
-            case "wait" when Number(argument, out seconds):
+            case "wait" when Number(argument, out float seconds):
                 Frames((int)Math.Round(seconds / Time.deltaTime));
                 break;
             default:
