@@ -31,7 +31,7 @@ public class Target : MonoBehaviour
 			do
 			{
 				// Integer Random.Range excludes the upper bound, so r is 0 or 1.
-				r = (int)Random.Range(0,2);
+				r = Random.Range(0,2);
 				Debug.Log(r);
 			} while(indizioPersonaGiaDato[r]);
 			
@@ -54,7 +54,7 @@ public class Target : MonoBehaviour
             int r = 0;
 			do
 			{
-				r = (int)Random.Range(0,2);
+				r = Random.Range(0,2);
 				Debug.Log(r);
 			} while (indizioOggettoGiaDato[r]);
 			
