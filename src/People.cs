@@ -89,8 +89,7 @@ public class People : MonoBehaviour
         if (!parlato && (talkOggetto || talkPersona))
         {
             parlato = true;
-            playerGo = GameObject.FindGameObjectWithTag("Target");
-            Target target = playerGo.GetComponent<Target>();
+            Target target = GameObject.FindGameObjectWithTag("Target").GetComponent<Target>();
             // Person clue takes priority if both flags are set.
             if (talkPersona)
                 indizio = target.RiceviIndizioPersona();
