@@ -10,7 +10,7 @@ public class Oggetto : MonoBehaviour
     private Material color;
     private Stanza stanza;
     
-    private string name;
+    private string _name;
 
     private Sprite realta;
 
@@ -26,11 +26,11 @@ public class Oggetto : MonoBehaviour
     {
         get
         {
-            return name;
+            return _name;
         }
         set
         {
-            name = value;
+            _name = value;
         }
     }
 
